@@ -1,0 +1,21 @@
+[System.Serializable]
+public class HeartMeter : UnityEngine.MonoBehaviour
+{
+    private exSprite spriteComponent;
+    public exSprite meterBackground;
+    private CharacterStats playerStats;
+    public virtual void Start()
+    {
+        playerStats = (CharacterStats)UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CharacterStats));
+        spriteComponent = (exSprite)((UnityEngine.Component)this).gameObject.GetComponent(typeof(exSprite));
+    }
+    public virtual void Update()
+    {
+        float heartValue = playerStats.heartValue;
+        spriteComponent.width = UnityEngine.Mathf.Max(playerStats.GetHP() / heartValue * 16, (float)0);
+        meterBackground.width = playerStats.GetMaxHP() / heartValue * 16;
+    }
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class OriginReference : MonoBehaviour
+{
+	public GameObject origin;
+
+}
