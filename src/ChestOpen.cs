@@ -44,7 +44,7 @@ public class ChestOpen : MonoBehaviour {
 		}
 	}
 	
- 	IEnumerator Open() {
+ 	public IEnumerator Open() {
         exSprite sprite = gameObject.GetComponent(typeof(exSprite)) as exSprite;
         if (sprite.index == CHEST_OPEN) {
             print("Chest already open");

@@ -16,7 +16,7 @@ public class UnlockDoor : MonoBehaviour
 			Unlock();
 	}
 	
-	void Unlock() {
+	public void Unlock() {
 		if (doorNormal)
 		{
 			if (!(string.IsNullOrEmpty(doorTriggerName))) 

@@ -1,0 +1,5 @@
+public enum enControllerState
+{
+	Game,
+	Menu
+}
