@@ -120,6 +120,7 @@ public static class Scenes
 		Backdrop();
 		GameObject hero = Make("PlayerPrefab", null, 23.3f, 9);
 		hero.tag = "Player";
+		hero.AddComponent<DontDestroyOnLoadScript>();
 		Box(hero, 1, 2);
 		hero.AddComponent<Rigidbody>();
 		Clips<Animation>(hero, "anim_blink", 0);
@@ -133,6 +134,7 @@ public static class Scenes
 		cam.AddComponent<Camera>();
 		cam.AddComponent<CameraFollow>().target = hero.transform;
 		cam.AddComponent<AutoOrthographicResize>();
+		cam.AddComponent<DontDestroyOnLoadScript>();
 
 		GameObject gui = Make("GUI", null, 0, 0, -5);
 		gui.AddComponent<DontDestroyOnLoadScript>();
