@@ -240,7 +240,7 @@ public static class Scenes
 	static void Ground()
 	{
 		Backdrop();
-		Box(Make("Ground", null, 23.3f, 7), 200, 2, 10);
+		Box(Make("Ground", null, 23.3f, 6.3f), 200, 2, 10);
 	}
 
 	static void Inn()

@@ -325,13 +325,13 @@ public class CharacterStats : MonoBehaviour
         HP = MaxHP;
         gold = (int)Mathf.Round(((int)gold) * 0.85f);
 
-        gameObject.transform.position = lastInnPos;
-        ((DontGoThroughThings)gameObject.GetComponent(typeof(DontGoThroughThings))).ResetPosition();
-
         if (!(Vector3.Distance(gameObject.transform.position, lastInnPos) <= 450))
         {
             Camera.main.transform.position = lastInnPos;
         }
+
+        gameObject.transform.position = lastInnPos;
+        ((DontGoThroughThings)gameObject.GetComponent(typeof(DontGoThroughThings))).ResetPosition();
         Time.timeScale = 1;
         ((exSprite)GameObject.Find("Loading").GetComponent(typeof(exSprite))).enabled = true;
         Application.LoadLevel(lastInnScene);
