@@ -97,3 +97,65 @@ public class WorldObjectTests
 		Assert.Equal("Inn", Application.loadedLevelName);
 	}
 }
+
+public class WaterTests
+{
+	static Water Water(bool top)
+	{
+		GameObject g = Level.Place(Level.Prefab("Water"), 23, 0);
+		g.GetComponent<BoxCollider>().isTrigger = true;
+		Water w = Level.Add<Water>(g);
+		w.isWaterTop = top;
+		w.splash = Level.Prefab("Splash");
+		w.bubble = Level.Prefab("Bubble");
+		Play.Frames();
+		return w;
+	}
+
+	[Fact]
+	public void WaterSplashesLightensAndBubbles()
+	{
+		Play.NewGame();
+		Water top = Water(true);
+		Assert.Equal(-2, top.transform.position.z);
+		top.SendMessage("OnTriggerEnter", Play.Hero.collider);
+		Assert.Equal(.85f, Play.Hero.rigidbody.mass);
+		Assert.NotNull(GameObject.Find("Splash(Clone)"));
+		Play.Seconds(.3f);
+		Assert.Null(GameObject.Find("Splash(Clone)"));
+		top.SendMessage("OnTriggerExit", Play.Hero.collider);
+		Assert.Equal(1, Play.Hero.rigidbody.mass);
+
+		Water under = Water(false);
+		under.SendMessage("OnTriggerStay", Play.Hero.collider);
+		GameObject bubble = GameObject.Find("Bubble(Clone)");
+		under.SendMessage("OnTriggerStay", Play.Hero.collider);
+		Assert.Single(Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "Bubble(Clone)");
+		Play.Seconds(.5f);
+		under.SendMessage("OnTriggerStay", Play.Hero.collider);
+		under.SendMessage("OnTriggerExit", bubble.collider);
+		Play.Frames();
+		Assert.False(bubble);
+		Assert.NotNull(GameObject.Find("Bubble(Clone)"));
+	}
+
+	[Fact]
+	public void SpringsBounceTheHeroOncePerContact()
+	{
+		Play.NewGame();
+		GameObject spring = Level.Place(Level.Prefab("Spring"), 23, 7);
+		Level.Add<SpringUP>(spring);
+		Play.Frames();
+		Level.Bump(spring, Play.Hero);
+		Play.Frames();
+		Assert.Equal(35, Play.Hero.rigidbody.velocity.y, 3);
+		Play.Hero.rigidbody.velocity = Vector3.zero;
+		Level.Bump(spring, Play.Hero);
+		Play.Frames();
+		Assert.Equal(0, Play.Hero.rigidbody.velocity.y);
+		spring.SendMessage("OnCollisionExit", new Collision(Play.Hero, Vector3.up));
+		Level.Bump(spring, Play.Hero);
+		Play.Frames();
+		Assert.Equal(35, Play.Hero.rigidbody.velocity.y, 3);
+	}
+}
