@@ -126,7 +126,7 @@ public static class Scenes
 		Clips<Animation>(hero, "anim_blink", 0);
 		Sprite(hero);
 		Clips<exSpriteAnimation>(hero, "anim_character_walk", 0, "anim_character_attack", .3f);
-		Sword(hero.transform, "Sword", 0, 0, 0);
+		Sword(hero.transform, "Sword", 1, 0, 0);
 		Sprite(Make("pointer", hero.transform, 0, 2));
 
 		GameObject cam = Make("Main Camera", null, 23.3f, 9, -10);
@@ -194,6 +194,8 @@ public static class Scenes
 		Box(key, 1, 1);
 		stats.keyObj = key;
 		stats.woodSword = Engine.Prefab(Sword(null, "WoodSword", 1, 0, 0));
+		stats.equippedSword = stats.woodSword.GetComponent<Sword>();
+		stats.ATK = 1;
 		for (int i = 0; i < 10; i++) stats.allSwords[i] = Engine.Prefab(Sword(null, "Sword" + (i + 1), 2 + i * 2, i / 3, 50 + i * 50));
 		for (int i = 0; i < 10; i++) stats.allArmors[i] = Engine.Prefab(Armor("Armor" + i, 1 + i, i / 3, 40 + i * 50));
 		stats.equippedArmor = Engine.Prefab(Armor("Nude", 0, 0, 0)).GetComponent<Armor>();

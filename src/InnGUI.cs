@@ -87,6 +87,7 @@ public class InnGUI : UnityEngine.MonoBehaviour
             yield return new UnityEngine.WaitForSeconds(0.1f);
             i += 0.1f;
         }
+        fadeToBlack.color = UnityEngine.Color.clear;
     }
     public virtual System.Collections.IEnumerator HighlightText(exSpriteFont text)
     {
