@@ -72,12 +72,7 @@ public class DamageTests
 		CharacterStats stats = Play.Stats;
 		stats.keys = 1;
 		stats.keyObj = Level.Prefab("Key");
-		GameObject locked = Level.Place(Level.Prefab("LockedDoor"), 24, 9);
-		UnlockDoor unlock = Level.Add<UnlockDoor>(locked);
-		unlock.doorNormal = Level.Door();
-		unlock.sceneName = "Shop";
-		unlock.coordinates = new Vector2(3, 4);
-		unlock.doorTriggerName = "TriggerDoorBeach";
+		GameObject locked = Level.LockedDoor(24, "Shop", new Vector2(3, 4), "TriggerDoorBeach");
 		Play.Frames();
 		Engine.Press(KeyCode.W);
 		Play.Hero.SendMessage("OnTriggerStay", locked.collider);

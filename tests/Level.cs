@@ -72,6 +72,18 @@ static class Level
 		return door;
 	}
 
+	/// <summary>A locked door at (x, 9) that opens to an open door leading to the scene at the coordinates.</summary>
+	public static GameObject LockedDoor(float x, string scene, Vector2 coordinates, string trigger)
+	{
+		GameObject locked = Place(Prefab("LockedDoor"), x, 9);
+		UnlockDoor unlock = Add<UnlockDoor>(locked);
+		unlock.doorNormal = Door();
+		unlock.sceneName = scene;
+		unlock.coordinates = coordinates;
+		unlock.doorTriggerName = trigger;
+		return locked;
+	}
+
 	/// <summary>The hero's sword swinging into a trigger.</summary>
 	public static void Swing(GameObject target)
 	{

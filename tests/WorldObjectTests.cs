@@ -74,12 +74,7 @@ public class WorldObjectTests
 	{
 		Play.NewGame();
 		World.TriggerDoorTower1();
-		GameObject locked = Level.Place(Level.Prefab("LockedDoor"), 30, 9);
-		UnlockDoor unlock = Level.Add<UnlockDoor>(locked);
-		unlock.doorNormal = Level.Door();
-		unlock.sceneName = "Inn";
-		unlock.coordinates = new Vector2(5, 9);
-		unlock.doorTriggerName = "TriggerDoorTower1";
+		GameObject locked = Level.LockedDoor(30, "Inn", new Vector2(5, 9), "TriggerDoorTower1");
 		Play.Frames(2);
 		Assert.False(locked);
 		GameObject door = GameObject.Find("Door(Clone)");

@@ -243,6 +243,7 @@ namespace UnityEngine
 			return g;
 		}
 
+#pragma warning disable SYSLIB0050 // [NonSerialized] is the engine's own mark for fields it does not copy
 		static void CopyFields(Component from, Component to, Dictionary<object, object> map)
 		{
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
@@ -250,6 +251,8 @@ namespace UnityEngine
 					if (t.Assembly == typeof(Engine).Assembly || (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField)))
 						f.SetValue(to, Remap(f.GetValue(from), map));
 		}
+
+#pragma warning restore SYSLIB0050
 
 		static object Remap(object v, Dictionary<object, object> map)
 		{
