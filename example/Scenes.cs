@@ -97,6 +97,7 @@ public static class Scenes
 	static void Intro()
 	{
 		Camera();
+		Backdrop();
 		SceneManager scene = Make("SceneManagement").AddComponent<SceneManager>();
 		GameObject wizard = Make("Wizard", null, -5, 0);
 		scene.wizard = Sprite(wizard);

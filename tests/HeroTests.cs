@@ -56,6 +56,22 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void AJumpAcrossAWallStopsAtItUnlessItWasATeleport()
+	{
+		Play.NewGame();
+		Engine.Build(() => Scenes.Box(Scenes.Make("Wall", null, 30, 9), 1, 4, 10));
+		Play.Hero.transform.position = new Vector3(40, 9, 0);
+		Play.Hero.rigidbody.velocity = Vector3.right;
+		Play.Frames();
+		Assert.Equal(new Vector3(29, 9, 0), Play.Hero.transform.position);
+		Assert.Equal(Vector3.zero, Play.Hero.rigidbody.velocity);
+		Play.Hero.transform.position = new Vector3(40, 9, 0);
+		Play.Hero.GetComponent<DontGoThroughThings>().ResetPosition();
+		Play.Frames();
+		Assert.Equal(new Vector3(40, 9, 0), Play.Hero.transform.position);
+	}
+
+	[Fact]
 	public void JoystickPushesOnlyPastAQuarter()
 	{
 		Play.NewGame();
@@ -65,6 +81,13 @@ public class HeroTests
 		OuyaInputManager.SetAxis("LX", -.5f);
 		Play.Frames(3);
 		Assert.True(Play.Hero.rigidbody.velocity.x < 0);
+		OuyaInputManager.SetAxis("LX", 0);
+		Play.Hero.rigidbody.velocity = Vector3.zero;
+		EasyMobileJoystick stick = Play.Find<EasyMobileJoystick>("Joystick");
+		Engine.Touch(Camera.main.WorldToScreenPoint(stick.transform.position + new Vector3(.8f, -.5f, 0)));
+		Play.Frames(3);
+		Assert.Equal(new Vector2(.8f, -.5f), stick.position);
+		Assert.True(Play.Hero.rigidbody.velocity.x > 0);
 	}
 
 	[Fact]

@@ -33,6 +33,7 @@ namespace UnityEngine
 			objects = new List<GameObject>(); routines = new List<Coroutine>(); doomed = new List<(Object, float)>();
 			held.Clear(); pressed.Clear(); touches = new List<Touch>(); errors.Clear();
 			pendingLevel = -1; frame = 0; fixedTime = 0;
+			Application.loadedLevel = 0; Application.loadedLevelName = "";
 			Time.time = Time.realtimeSinceStartup = Time.deltaTime = 0; Time.timeScale = 1;
 			AudioListener.volume = 1;
 			OuyaInputManager.initKeyStates();
@@ -73,14 +74,14 @@ namespace UnityEngine
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += step;
-			foreach (MonoBehaviour b in Running()) if (!b.started && b.awoken) { b.started = true; Call(b, "Start", NoArg); }
+			Run("Start", b => !b.started && b.awoken && (b.started = true));
 			for (fixedTime += Time.deltaTime; fixedTime >= step * 0.999f; fixedTime -= step)
 			{
 				Time.deltaTime = step;
-				foreach (MonoBehaviour b in Running()) if (b.started) Call(b, "FixedUpdate", NoArg);
+				Run("FixedUpdate", b => b.started);
 				Time.deltaTime = step * Time.timeScale;
 			}
-			foreach (MonoBehaviour b in Running()) if (b.started) Call(b, "Update", NoArg);
+			Run("Update", b => b.started);
 			foreach (Coroutine c in routines.ToList()) Resume(c);
 			pressed.Clear();
 			touches = touches.Where(t => t.phase != TouchPhase.Ended).Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToList();
@@ -107,7 +108,12 @@ namespace UnityEngine
 		}
 
 		internal static IEnumerable<GameObject> Live() => objects.Where(g => g.activeInHierarchy && !g.dying);
-		static List<MonoBehaviour> Running() => Live().SelectMany(g => g.comps).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+		/// <summary>Sends a frame message to the enabled scripts of active objects, checked again as each one's turn comes.</summary>
+		static void Run(string message, Func<MonoBehaviour, bool> due)
+		{
+			foreach (MonoBehaviour b in Live().SelectMany(g => g.comps).OfType<MonoBehaviour>().ToList())
+				if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy && due(b)) Call(b, message, NoArg);
+		}
 		internal static IEnumerable<Transform> Tree(GameObject g) => new[] { g.transform }.Concat(g.transform.children.ToList().SelectMany(c => Tree(c.go)));
 		internal static GameObject Root(Object o)
 		{
