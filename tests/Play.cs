@@ -11,10 +11,8 @@ static class Play
 	/// <summary>A new run with an empty save, on the given scene.</summary>
 	public static void Load(int scene)
 	{
-		Engine.Reset();
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "platformer-test-prefs.txt");
 		File.Delete(PlayerPrefs.path);
-		PlayerPrefs.Save();
 		Engine.Reset();
 		Scenes.Register();
 		Random.InitState(1);
