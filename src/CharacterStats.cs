@@ -111,7 +111,7 @@ public class CharacterStats : MonoBehaviour
                 }
             }
 
-            yield return typeof(WaitForEndOfFrame);
+            yield return new WaitForEndOfFrame();
             justLoaded = false;
             print("Enemies Destroyed");
         }

@@ -11,6 +11,7 @@ public class InnGUI : UnityEngine.MonoBehaviour
     private int innNum;
     private UnityEngine.GameObject controlGUI;
     private int innPriceMulti = 15;
+    private bool healing;
     public virtual UnityEngine.AudioSource AddAudio(UnityEngine.AudioClip clip, bool loop, bool playAwake, float vol)
     {
         UnityEngine.AudioSource newAudio = (UnityEngine.AudioSource)((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).gameObject.AddComponent(typeof(UnityEngine.AudioSource));
@@ -36,7 +37,7 @@ public class InnGUI : UnityEngine.MonoBehaviour
     }
     public virtual void Update()
     {
-        if (stayBtn.CheckTouches() || UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Mouse0))
+        if ((stayBtn.CheckTouches() || UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Z)) && !healing)
         {
             if (playerStats.HP < playerStats.MaxHP)
             {
@@ -64,6 +65,7 @@ public class InnGUI : UnityEngine.MonoBehaviour
     }
     public virtual System.Collections.IEnumerator FadeToBlack()
     {
+        healing = true;
         fadeToBlack.color = UnityEngine.Color.clear;
         float i = 0;
         while (i <= 1f)
@@ -88,6 +90,7 @@ public class InnGUI : UnityEngine.MonoBehaviour
             i += 0.1f;
         }
         fadeToBlack.color = UnityEngine.Color.clear;
+        healing = false;
     }
     public virtual System.Collections.IEnumerator HighlightText(exSpriteFont text)
     {
@@ -102,6 +105,8 @@ public class InnGUI : UnityEngine.MonoBehaviour
             yield return new UnityEngine.WaitForSeconds(0.2f);
             i += 0.1f;
         }
+        text.outlineColor = UnityEngine.Color.black;
+        text.topColor = UnityEngine.Color.white;
     }
     public virtual System.Collections.IEnumerator BlinkHearts()
     {

@@ -133,15 +133,18 @@ public class ItemMenu : MonoBehaviour {
 	
 		if(forceTrueReturn) {
 			forceTrueReturn = false;
+			menuUp = true;
 			return true;
 		}
 	
 		// Check for a touch callback on the button
 		RaycastHit hit = new RaycastHit();
+		bool touched = false;
        	foreach (Touch touch in Input.touches) {
 	        bool hitBool = Physics.Raycast(Camera.main.ScreenPointToRay(touch.position), out hit);
 
 	        if (hitBool && hit.collider.gameObject == this.gameObject) {
+				touched = true;
 				if(touch.phase == TouchPhase.Began) {
 					Color touchedColor = button.color;
 					touchedColor.a = 1;
@@ -165,10 +168,12 @@ public class ItemMenu : MonoBehaviour {
 	        
       	}
 		
-		// Whenever no hold completes this frame, the button drops back to .6 alpha.
-		Color idleColor = button.color;
-		idleColor.a = .6f;
-		button.color = idleColor;
+		// Whenever no touch is on the button, it drops back to .6 alpha.
+		if(!touched) {
+			Color idleColor = button.color;
+			idleColor.a = .6f;
+			button.color = idleColor;
+		}
 		return false;
 	}
 	

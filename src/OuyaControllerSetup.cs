@@ -340,7 +340,7 @@ public class OuyaControllerSetup : MonoBehaviour
 			EasyMobileJoystick stick = (EasyMobileJoystick) controlPad.transform.FindChild("Joystick").GetComponent(typeof( EasyMobileJoystick));
 			stick.outsideSourcePosition = new Vector2( OuyaInputManager.GetAxis("LX", player), OuyaInputManager.GetAxis("LY", player) );
 		}
-		else
+		else if( controllerState == enControllerState.Menu )
 		{
 			float lxAxis =  OuyaInputManager.GetAxis("LX", player);
 			

@@ -97,7 +97,7 @@ public class ShopGUI : MonoBehaviour {
 		// If the selected item is pressed again, it is bought when gold is at least the discounted
 		// price; otherwise its price flashes red. Pressing any other item selects it and shows a
 		// preview.
-		if(swordBtn1.CheckTouches() || Input.GetKeyDown(KeyCode.Z))
+		if(swordBtn1.CheckTouches() || (Input.GetKeyDown(KeyCode.Z) && swordBtn1.collider.enabled))
 			if(currentlySelected==swordToDisplay1)
 				if(playerStats.gold>=GetAdjustedPrice(((Sword)currentlySelected.GetComponent(typeof(Sword))).price))
 					BuySword(shopNum);
@@ -112,7 +112,7 @@ public class ShopGUI : MonoBehaviour {
 				tempCHR = playerStats.CHR + ((Sword)swordToDisplay1.GetComponent(typeof(Sword))).CHR - currentSword.CHR;
 				numDisplay.text = tempATK + "\n" + playerStats.DEF + "\n" + tempCHR;
 			}
-		if(swordBtn2.CheckTouches() || Input.GetKeyDown(KeyCode.X))
+		if(swordBtn2.CheckTouches() || (Input.GetKeyDown(KeyCode.X) && swordBtn2.collider.enabled))
 			if(currentlySelected==swordToDisplay2)
 				if(playerStats.gold>=GetAdjustedPrice(((Sword)currentlySelected.GetComponent(typeof(Sword))).price))
 					BuySword(shopNum + 1);
@@ -125,7 +125,7 @@ public class ShopGUI : MonoBehaviour {
 				tempCHR = playerStats.CHR + ((Sword)swordToDisplay2.GetComponent(typeof(Sword))).CHR - currentSword.CHR;
 				numDisplay.text = tempATK + "\n" + playerStats.DEF + "\n" + tempCHR;
 			}
-		if(armorBtn1.CheckTouches() || Input.GetKeyDown(KeyCode.C))
+		if(armorBtn1.CheckTouches() || (Input.GetKeyDown(KeyCode.C) && armorBtn1.collider.enabled))
 			if(currentlySelected==armorToDisplay1)
 				if(playerStats.gold>=GetAdjustedPrice(((Armor)currentlySelected.GetComponent(typeof(Armor))).price))
 					BuyArmor(shopNum);
@@ -139,7 +139,7 @@ public class ShopGUI : MonoBehaviour {
 				tempCHR = playerStats.CHR + ((Armor)armorToDisplay1.GetComponent(typeof(Armor))).CHR - currentArmor.CHR;
 				numDisplay.text = playerStats.ATK + "\n" + tempDEF + "\n" + tempCHR;
 			}
-		if(armorBtn2.CheckTouches() || Input.GetKeyDown(KeyCode.V))
+		if(armorBtn2.CheckTouches() || (Input.GetKeyDown(KeyCode.V) && armorBtn2.collider.enabled))
 			if(currentlySelected==armorToDisplay2)
 				if(playerStats.gold>=GetAdjustedPrice(((Armor)currentlySelected.GetComponent(typeof(Armor))).price))
 					BuyArmor(shopNum + 1);
@@ -248,6 +248,8 @@ public class ShopGUI : MonoBehaviour {
 			text.topColor = Color.Lerp(Color.red, Color.white, i);
 			yield return new WaitForSeconds(.2f);
 		}
+		text.outlineColor = Color.black;
+		text.topColor = Color.white;
 	}
 	
 	/// <summary>

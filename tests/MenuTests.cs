@@ -35,6 +35,12 @@ public class MenuTests
 		Play.Frames();
 		Assert.Equal(0, Play.Stats.bombs);
 		Assert.Equal("x0", menu.mainStash.text);
+
+		menu.ForceTrueReturn();
+		Play.Frames();
+		Assert.True(menu.isMenuUp());
+		Play.Tap(menu.arrowBtn.transform);
+		Assert.False(menu.isMenuUp());
 	}
 
 	[Fact]

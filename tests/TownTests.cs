@@ -30,15 +30,18 @@ public class TownTests
 		Assert.Null(GameObject.Find("ControlPad"));
 		Assert.Equal(enControllerState.Menu, Controller.controllerState);
 
-		Play.Key(KeyCode.Mouse0);
+		Play.Key(KeyCode.Z);
 		Play.Frames(3);
 		Assert.NotEqual(Color.white, Play.Find<exSprite>("HeartsForeground").color);
 		stats.HP = 10;
-		Play.Key(KeyCode.Mouse0);
+		Play.Key(KeyCode.Z);
 		Assert.Equal(Color.red, inn.price.topColor);
-		stats.gold = 30;
+		stats.gold = 60;
 		Play.Key(KeyCode.Mouse0);
-		Assert.Equal(3, stats.gold);
+		Assert.Equal(60, stats.gold);
+		Play.Key(KeyCode.Z);
+		Play.Key(KeyCode.Z);
+		Assert.Equal(33, stats.gold);
 		Play.Seconds(1);
 		Assert.InRange(stats.HP, 35, 45);
 		Play.Seconds(1.2f);
@@ -81,6 +84,9 @@ public class TownTests
 		Play.Tap(shop.swordBtn1);
 		Assert.Equal((5, true), (stats.gold, stats.invSwords[0]));
 		Assert.Equal("Sold Out", shop.swordPrice1.text);
+		stats.gold = 100;
+		Play.Key(KeyCode.Z);
+		Assert.Equal(100, stats.gold);
 
 		Play.Key(KeyCode.Escape);
 		Play.Frames();
