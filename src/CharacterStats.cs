@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Collections.Generic;
 
 [Serializable]
@@ -117,23 +116,14 @@ public class CharacterStats : MonoBehaviour
         }
 
         ((exSprite)GameObject.Find("HeartsForeground").GetComponent(typeof(exSprite))).color = Color.white;
-        Color temp_1_30;
-        GameObject gameObj_1_50 = gameObject;
+        Color heroColor = ((exSprite)GetComponent(typeof(exSprite))).color;
+        heroColor.a = 1.0f;
+        ((exSprite)GetComponent(typeof(exSprite))).color = heroColor;
 
-        temp_1_30.r = ((exSprite)gameObj_1_50.GetComponent(typeof(exSprite))).color.r;
-        temp_1_30.g = ((exSprite)gameObj_1_50.GetComponent(typeof(exSprite))).color.g;
-        temp_1_30.b = ((exSprite)gameObj_1_50.GetComponent(typeof(exSprite))).color.b;
-        temp_1_30.a = 1.0f;
-        ((exSprite)gameObj_1_50.GetComponent(typeof(exSprite))).color = temp_1_30;
-
-        Color temp_1_31;
-        Transform tempSword_1_51 = transform.FindChild("Sword");
-
-        temp_1_31.r = ((exSprite)tempSword_1_51.GetComponent(typeof(exSprite))).color.r;
-        temp_1_31.g = ((exSprite)tempSword_1_51.GetComponent(typeof(exSprite))).color.g;
-        temp_1_31.b = ((exSprite)tempSword_1_51.GetComponent(typeof(exSprite))).color.b;
-        temp_1_31.a = 1.0f;
-        ((exSprite)tempSword_1_51.GetComponent(typeof(exSprite))).color = temp_1_31;
+        Transform sword = transform.FindChild("Sword");
+        Color swordColor = ((exSprite)sword.GetComponent(typeof(exSprite))).color;
+        swordColor.a = 1.0f;
+        ((exSprite)sword.GetComponent(typeof(exSprite))).color = swordColor;
     }
 
     public virtual void OnCollisionEnter(Collision collision)
@@ -164,41 +154,33 @@ public class CharacterStats : MonoBehaviour
 
             }
 
-            int _tmp1 = Mathf.Min(DEF - enemyStats.ATK, bossEffect);
-            StartCoroutine_Auto(AddHP(_tmp1));
-            print("pDEF: " + DEF + " eATK: " + enemyStats.ATK + " = " + _tmp1);
+            int damage = Mathf.Min(DEF - enemyStats.ATK, bossEffect);
+            StartCoroutine_Auto(AddHP(damage));
+            print("pDEF: " + DEF + " eATK: " + enemyStats.ATK + " = " + damage);
         }
         else if (collision.gameObject.tag == "Item" && gameObject.tag == "Player")
         {
             audioItemPickup.Play();
             if (collGmObj.name == "Coin(Clone)")
             {
-                int _tmp2 = ((Coin)collision.gameObject.GetComponent(typeof(Coin))).GetWorth();
-                gold = (gold + UnityEngine.Random.Range(1 + _tmp2, 10 + _tmp2));
+                int worth = ((Coin)collision.gameObject.GetComponent(typeof(Coin))).GetWorth();
+                gold = (gold + UnityEngine.Random.Range(1 + worth, 10 + worth));
             }
             else if (collGmObj.name == "BlockArrow(Clone)")
             {
-                int _tmp4 = 1;
-                _tmp4 = (arrows + _tmp4);
-                arrows = _tmp4;
+                arrows++;
             }
             else if (collGmObj.name == "BlockFireball(Clone)")
             {
-                int _tmp5 = 1;
-                _tmp5 = (fireballs + _tmp5);
-                fireballs = _tmp5;
+                fireballs++;
             }
             else if (collGmObj.name == "BlockBomb(Clone)")
             {
-                int _tmp6 = 1;
-                _tmp6 = (bombs + _tmp6);
-                bombs = _tmp6;
+                bombs++;
             }
             else if (collGmObj.name == "BlockLadybug(Clone)")
             {
-                int _tmp7 = 1;
-                _tmp7 = (ladybugs + _tmp7);
-                ladybugs = _tmp7;
+                ladybugs++;
             }
             else if (collGmObj.name == "HeartSmall(Clone)")
             {
@@ -206,15 +188,11 @@ public class CharacterStats : MonoBehaviour
             }
             else if (collGmObj.name == "Key(Clone)")
             {
-                int _tmp9 = 1;
-                _tmp9 = (keys + _tmp9);
-                keys = _tmp9;
+                keys++;
             }
             else if (collGmObj.name == "Heart(Clone)")
             {
-                int _tmp8 = heartValue;
-                _tmp8 = (MaxHP + _tmp8);
-                MaxHP = _tmp8;
+                MaxHP += heartValue;
                 StartCoroutine_Auto(AddHP(MaxHP));
             }
             Destroy(collGmObj);
@@ -277,34 +255,26 @@ public class CharacterStats : MonoBehaviour
         {
             audioHit.Play();
             animation.Play("anim_blink");
-            Color temp_0_44;
-            Transform tempSword_0_93 = transform.FindChild("Sword");
-
-
-            tempSword_0_93.GetComponent<Animation>().Play("anim_blink");
+            Transform sword = transform.FindChild("Sword");
+            sword.GetComponent<Animation>().Play("anim_blink");
             yield return new WaitForSeconds(1.5f);
             animation.Stop();
 
-            temp_0_44.r = ((exSprite)gameObject.GetComponent(typeof(exSprite))).color.r;
-            temp_0_44.g = ((exSprite)gameObject.GetComponent(typeof(exSprite))).color.g;
-            temp_0_44.b = ((exSprite)gameObject.GetComponent(typeof(exSprite))).color.b;
-            temp_0_44.a = 1.0f;
-            ((exSprite)gameObject.GetComponent(typeof(exSprite))).color = temp_0_44;
+            Color heroColor = ((exSprite)gameObject.GetComponent(typeof(exSprite))).color;
+            heroColor.a = 1.0f;
+            ((exSprite)gameObject.GetComponent(typeof(exSprite))).color = heroColor;
 
-            tempSword_0_93 = transform.FindChild("Sword");
-            tempSword_0_93.GetComponent<Animation>().Stop();
+            sword = transform.FindChild("Sword");
+            sword.GetComponent<Animation>().Stop();
 
-            Color temp_0_45;
-            temp_0_45.r = ((exSprite)tempSword_0_93.GetComponent(typeof(exSprite))).color.r;
-            temp_0_45.g = ((exSprite)tempSword_0_93.GetComponent(typeof(exSprite))).color.g;
-            temp_0_45.b = ((exSprite)tempSword_0_93.GetComponent(typeof(exSprite))).color.b;
-            temp_0_45.a = 1.0f;
-            ((exSprite)tempSword_0_93.GetComponent(typeof(exSprite))).color = temp_0_45;
+            Color swordColor = ((exSprite)sword.GetComponent(typeof(exSprite))).color;
+            swordColor.a = 1.0f;
+            ((exSprite)sword.GetComponent(typeof(exSprite))).color = swordColor;
         }
         if (num > 0)
         {
 
-            print(RuntimeServices.op_Addition("playing: ", audioHeal));
+            print("playing: " + audioHeal);
             audioHeal.Play();
         }
         Debug.Log(HP);
@@ -323,7 +293,7 @@ public class CharacterStats : MonoBehaviour
             yield return null;
         }
         HP = MaxHP;
-        gold = (int)Mathf.Round(((int)gold) * 0.85f);
+        gold = (int)Mathf.Round(gold * 0.85f);
 
         if (!(Vector3.Distance(gameObject.transform.position, lastInnPos) <= 450))
         {
@@ -385,9 +355,7 @@ public class CharacterStats : MonoBehaviour
     public virtual void EquipArmor(int eArmorNum)
     {
         if (eArmorNum == -1) { return; }
-        Armor tempNudeArmor = ((Armor)allArmors[eArmorNum].GetComponent(typeof(Armor)));
-
-        equippedArmor = tempNudeArmor;
+        equippedArmor = ((Armor)allArmors[eArmorNum].GetComponent(typeof(Armor)));
         equippedArmorNum = eArmorNum;
         UpdateStats();
     }
