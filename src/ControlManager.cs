@@ -8,20 +8,20 @@ public class ControlManager : UnityEngine.MonoBehaviour
     }
     public virtual void SetControlsActive(bool active)
     {
-        if (true == active)
+        if (active)
         {
-            ((UnityEngine.Component)this).gameObject.SetActiveRecursively(active);
+            gameObject.SetActiveRecursively(active);
         }
-        ((UnityEngine.Behaviour)(EasyMobileJoystick)((UnityEngine.Component)this).GetComponentInChildren(typeof(EasyMobileJoystick))).enabled = active;
-        ((UnityEngine.Behaviour)playerInput).enabled = active;
-        ((UnityEngine.Behaviour)(ItemMenu)((UnityEngine.Component)this).GetComponentInChildren(typeof(ItemMenu))).enabled = active;
-        if (true == active)
+        ((EasyMobileJoystick)GetComponentInChildren(typeof(EasyMobileJoystick))).enabled = active;
+        playerInput.enabled = active;
+        ((ItemMenu)GetComponentInChildren(typeof(ItemMenu))).enabled = active;
+        if (active)
         {
-            ((ItemMenu)((UnityEngine.Component)this).GetComponentInChildren(typeof(ItemMenu))).HideAllButtons();
+            ((ItemMenu)GetComponentInChildren(typeof(ItemMenu))).HideAllButtons();
         }
-        if (false == active)
+        if (!active)
         {
-            ((UnityEngine.Component)this).gameObject.SetActiveRecursively(active);
+            gameObject.SetActiveRecursively(active);
         }
     }
     public virtual void Main()

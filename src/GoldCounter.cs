@@ -8,7 +8,7 @@ public class GoldCounter : UnityEngine.MonoBehaviour
     }
     public virtual void Update()
     {
-        ((exSpriteFont)((UnityEngine.Component)this).GetComponent(typeof(exSpriteFont))).text = Boo.Lang.Runtime.RuntimeServices.op_Addition(playerStats.gold, "g");
+        ((exSpriteFont)GetComponent(typeof(exSpriteFont))).text = playerStats.gold + "g";
     }
     public virtual void Main()
     {

@@ -7,12 +7,12 @@ public class HeartMeter : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         playerStats = (CharacterStats)UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CharacterStats));
-        spriteComponent = (exSprite)((UnityEngine.Component)this).gameObject.GetComponent(typeof(exSprite));
+        spriteComponent = (exSprite)gameObject.GetComponent(typeof(exSprite));
     }
     public virtual void Update()
     {
         float heartValue = playerStats.heartValue;
-        spriteComponent.width = UnityEngine.Mathf.Max(playerStats.GetHP() / heartValue * 16, (float)0);
+        spriteComponent.width = UnityEngine.Mathf.Max(playerStats.GetHP() / heartValue * 16, 0f);
         meterBackground.width = playerStats.GetMaxHP() / heartValue * 16;
     }
     public virtual void Main()

@@ -14,7 +14,7 @@ public class InnGUI : UnityEngine.MonoBehaviour
     private bool healing;
     public virtual UnityEngine.AudioSource AddAudio(UnityEngine.AudioClip clip, bool loop, bool playAwake, float vol)
     {
-        UnityEngine.AudioSource newAudio = (UnityEngine.AudioSource)((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).gameObject.AddComponent(typeof(UnityEngine.AudioSource));
+        UnityEngine.AudioSource newAudio = (UnityEngine.AudioSource)gameObject.AddComponent(typeof(UnityEngine.AudioSource));
         newAudio.clip = clip;
         newAudio.loop = loop;
         newAudio.playOnAwake = playAwake;
@@ -23,17 +23,17 @@ public class InnGUI : UnityEngine.MonoBehaviour
     }
     public virtual void Awake()
     {
-        audioHeal = AddAudio(clipHeal, false, false, (float)1);
+        audioHeal = AddAudio(clipHeal, false, false, 1f);
     }
     public virtual void Start()
     {
         playerStats = (CharacterStats)UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CharacterStats));
-        ((CharacterInputs)((UnityEngine.Component)playerStats).gameObject.GetComponent(typeof(CharacterInputs))).SetActiveRecursively(false);
+        ((CharacterInputs)playerStats.gameObject.GetComponent(typeof(CharacterInputs))).SetActiveRecursively(false);
         innNum = playerStats.shopInnNum + 1;
-        price.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(GetAdjustedPrice(innNum * innPriceMulti), "g");
+        price.text = GetAdjustedPrice(innNum * innPriceMulti) + "g";
         controlGUI = UnityEngine.GameObject.Find("ControlPad");
         ((ControlManager)controlGUI.GetComponent(typeof(ControlManager))).SetControlsActive(false);
-        ((OuyaControllerSetup)((UnityEngine.Component)controlGUI.transform.parent).gameObject.GetComponent(typeof(OuyaControllerSetup))).SetState(enControllerState.Menu);
+        ((OuyaControllerSetup)controlGUI.transform.parent.gameObject.GetComponent(typeof(OuyaControllerSetup))).SetState(enControllerState.Menu);
     }
     public virtual void Update()
     {
@@ -58,8 +58,8 @@ public class InnGUI : UnityEngine.MonoBehaviour
         }
         if (exitBtn.CheckTouches() || UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
         {
-            ((CharacterInputs)((UnityEngine.Component)playerStats).gameObject.GetComponent(typeof(CharacterInputs))).SetActiveRecursively(true);
-            ((UnityEngine.Behaviour)(exSprite)UnityEngine.GameObject.Find("Loading").GetComponent(typeof(exSprite))).enabled = true;
+            ((CharacterInputs)playerStats.gameObject.GetComponent(typeof(CharacterInputs))).SetActiveRecursively(true);
+            ((exSprite)UnityEngine.GameObject.Find("Loading").GetComponent(typeof(exSprite))).enabled = true;
             UnityEngine.Application.LoadLevel(playerStats.lastScene);
         }
     }

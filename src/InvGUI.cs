@@ -16,25 +16,25 @@ public class InvGUI : UnityEngine.MonoBehaviour
     {
         playerStats = (CharacterStats)UnityEngine.GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CharacterStats));
         controlPad = UnityEngine.GameObject.Find("ControlPad");
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+        gameObject.SetActiveRecursively(false);
     }
     public virtual void Init()
     {
         UnityEngine.Time.timeScale = 0.001f;
         ((ControlManager)controlPad.GetComponent(typeof(ControlManager))).SetControlsActive(false);
-        ((UnityEngine.Component)this).gameObject.SetActiveRecursively(true);
+        gameObject.SetActiveRecursively(true);
         StartCoroutine_Auto(WaitForReady());
     }
     public virtual System.Collections.IEnumerator WaitForReady()
     {
-        float storedZ = ((UnityEngine.Component)this).gameObject.transform.position.z;
-        UnityEngine.Vector3 hiddenPosition = ((UnityEngine.Component)this).gameObject.transform.position;
+        float storedZ = gameObject.transform.position.z;
+        UnityEngine.Vector3 hiddenPosition = gameObject.transform.position;
         hiddenPosition.z = -1000000;
-        ((UnityEngine.Component)this).gameObject.transform.position = hiddenPosition;
+        gameObject.transform.position = hiddenPosition;
         yield return null;
-        UnityEngine.Vector3 restoredPosition = ((UnityEngine.Component)this).gameObject.transform.position;
+        UnityEngine.Vector3 restoredPosition = gameObject.transform.position;
         restoredPosition.z = storedZ;
-        ((UnityEngine.Component)this).gameObject.transform.position = restoredPosition;
+        gameObject.transform.position = restoredPosition;
         StartCoroutine_Auto(ActivateSwordsDisplay());
         float pauseEndTime = UnityEngine.Time.realtimeSinceStartup + 0.5f;
         while (UnityEngine.Time.realtimeSinceStartup < pauseEndTime)
@@ -59,9 +59,9 @@ public class InvGUI : UnityEngine.MonoBehaviour
         }
         if (exitBtn.CheckTouches() || UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
         {
-            ((OuyaControllerSetup)((UnityEngine.Component)((UnityEngine.Component)this).transform.parent).gameObject.GetComponent(typeof(OuyaControllerSetup))).SetState(enControllerState.Game);
+            ((OuyaControllerSetup)transform.parent.gameObject.GetComponent(typeof(OuyaControllerSetup))).SetState(enControllerState.Game);
             ((ControlManager)controlPad.GetComponent(typeof(ControlManager))).SetControlsActive(true);
-            ((UnityEngine.Component)this).gameObject.SetActiveRecursively(false);
+            gameObject.SetActiveRecursively(false);
             UnityEngine.Time.timeScale = 1;
             isReady = false;
         }
@@ -70,21 +70,19 @@ public class InvGUI : UnityEngine.MonoBehaviour
             playerStats.EquipSword(-1);
             SetButtons(playerStats.equippedSwordNum, swordDisplay);
         }
-        int i = 0;
-        for (; i < 10; i++)
+        for (int i = 0; i < 10; i++)
         {
-            SpriteTouchButton btn = (SpriteTouchButton)((UnityEngine.Component)swordDisplay.transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("Sword", (i + 1)))).GetComponent(typeof(SpriteTouchButton));
-            if ((true == ((UnityEngine.Component)btn).active) && (btn.CheckTouches()))
+            SpriteTouchButton btn = (SpriteTouchButton)swordDisplay.transform.FindChild("Sword" + (i + 1)).GetComponent(typeof(SpriteTouchButton));
+            if (btn.active && btn.CheckTouches())
             {
                 playerStats.EquipSword(i);
                 SetButtons(playerStats.equippedSwordNum, swordDisplay);
             }
         }
-        i = 0;
-        for (; i < 10; i++)
+        for (int i = 0; i < 10; i++)
         {
-            SpriteTouchButton btn = (SpriteTouchButton)((UnityEngine.Component)armorDisplay.transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("Armor", i))).GetComponent(typeof(SpriteTouchButton));
-            if ((true == ((UnityEngine.Component)btn).active) && (btn.CheckTouches()))
+            SpriteTouchButton btn = (SpriteTouchButton)armorDisplay.transform.FindChild("Armor" + i).GetComponent(typeof(SpriteTouchButton));
+            if (btn.active && btn.CheckTouches())
             {
                 playerStats.EquipArmor(i);
                 SetButtons(playerStats.equippedArmorNum, armorDisplay);
@@ -99,12 +97,12 @@ public class InvGUI : UnityEngine.MonoBehaviour
         {
             if (!playerStats.invSwords[i])
             {
-                ((UnityEngine.Component)((UnityEngine.Component)swordDisplay.transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("Sword", (i + 1))))).gameObject.SetActiveRecursively(false);
+                swordDisplay.transform.FindChild("Sword" + (i + 1)).gameObject.SetActiveRecursively(false);
             }
         }
         SetButtons(playerStats.equippedSwordNum, swordDisplay);
         yield return null;
-        ((OuyaControllerSetup)((UnityEngine.Component)((UnityEngine.Component)this).transform.parent).gameObject.GetComponent(typeof(OuyaControllerSetup))).SetState(enControllerState.Menu);
+        ((OuyaControllerSetup)transform.parent.gameObject.GetComponent(typeof(OuyaControllerSetup))).SetState(enControllerState.Menu);
     }
     public virtual System.Collections.IEnumerator ActivateArmorsDisplay()
     {
@@ -114,29 +112,22 @@ public class InvGUI : UnityEngine.MonoBehaviour
         {
             if (!playerStats.invArmors[i])
             {
-                ((UnityEngine.Component)((UnityEngine.Component)armorDisplay.transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition("Armor", i)))).gameObject.SetActiveRecursively(false);
+                armorDisplay.transform.FindChild("Armor" + i).gameObject.SetActiveRecursively(false);
             }
         }
         SetButtons(playerStats.equippedArmorNum, armorDisplay);
         yield return null;
-        ((OuyaControllerSetup)((UnityEngine.Component)((UnityEngine.Component)this).transform.parent).gameObject.GetComponent(typeof(OuyaControllerSetup))).SetState(enControllerState.Menu);
+        ((OuyaControllerSetup)transform.parent.gameObject.GetComponent(typeof(OuyaControllerSetup))).SetState(enControllerState.Menu);
     }
     public virtual void SetButtons(int pressedBtnNum, UnityEngine.GameObject btnType)
     {
+        foreach (UnityEngine.Transform eachChild in btnType.transform)
         {
-            System.Collections.IEnumerator enumerator0 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(btnType.transform);
-            while (enumerator0.MoveNext())
-            {
-                UnityEngine.Transform eachChild = (UnityEngine.Transform)enumerator0.Current;
-                ((SpriteTouchButton)((UnityEngine.Component)eachChild).gameObject.GetComponent(typeof(SpriteTouchButton))).defaultAlpha = 0.4f;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator0, eachChild);
-                ((SpriteTouchButton)((UnityEngine.Component)eachChild).gameObject.GetComponent(typeof(SpriteTouchButton))).pressedAlpha = 1;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator0, eachChild);
-                ((SpriteTouchButton)((UnityEngine.Component)eachChild).gameObject.GetComponent(typeof(SpriteTouchButton))).isTapOnlyButton = false;
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator0, eachChild);
-            }
+            ((SpriteTouchButton)eachChild.gameObject.GetComponent(typeof(SpriteTouchButton))).defaultAlpha = 0.4f;
+            ((SpriteTouchButton)eachChild.gameObject.GetComponent(typeof(SpriteTouchButton))).pressedAlpha = 1;
+            ((SpriteTouchButton)eachChild.gameObject.GetComponent(typeof(SpriteTouchButton))).isTapOnlyButton = false;
         }
-        string name = ((UnityEngine.Object)btnType).name.Substring(0, 5);
+        string name = btnType.name.Substring(0, 5);
         int offset = 1;
         if (name.Equals("Armor"))
         {
@@ -146,11 +137,11 @@ public class InvGUI : UnityEngine.MonoBehaviour
             }
             offset = 0;
         }
-        SpriteTouchButton curBtn = (SpriteTouchButton)((UnityEngine.Component)btnType.transform.FindChild(Boo.Lang.Runtime.RuntimeServices.op_Addition(name, pressedBtnNum + offset))).GetComponent(typeof(SpriteTouchButton));
+        SpriteTouchButton curBtn = (SpriteTouchButton)btnType.transform.FindChild(name + (pressedBtnNum + offset)).GetComponent(typeof(SpriteTouchButton));
         curBtn.defaultAlpha = 1;
         curBtn.pressedAlpha = 1;
         curBtn.isTapOnlyButton = true;
-        statPreview.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(playerStats.ATK, "\n"), playerStats.DEF), "\n"), playerStats.CHR);
+        statPreview.text = playerStats.ATK + "\n" + playerStats.DEF + "\n" + playerStats.CHR;
     }
     public virtual void Main()
     {

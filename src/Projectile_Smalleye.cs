@@ -6,33 +6,33 @@ public class Projectile_Smalleye : UnityEngine.MonoBehaviour
     {
         player = UnityEngine.GameObject.Find("PlayerPrefab");
         yield return new UnityEngine.WaitForSeconds(20f);
-        UnityEngine.Object.Destroy((UnityEngine.Object)((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).gameObject);
+        UnityEngine.Object.Destroy(gameObject);
     }
     public virtual void FixedUpdate()
     {
-        UnityEngine.Debug.DrawRay(((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).transform.position, -((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).transform.right + (new UnityEngine.Vector3(0, 0, UnityEngine.Quaternion.LookRotation(player.transform.localPosition).z)), UnityEngine.Color.red);
-        ((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).transform.LookAt(player.transform.position);
-        ((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).transform.eulerAngles = new UnityEngine.Vector3(0, 0, ((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).transform.eulerAngles.x);
-        ((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).rigidbody.velocity = UnityEngine.Vector3.ClampMagnitude(((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).rigidbody.velocity, (float)4);
-        if (!((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).animation.IsPlaying("anim_blink"))
-            ((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).rigidbody.AddForce((player.transform.position - ((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).transform.position).normalized, UnityEngine.ForceMode.Acceleration);
+        UnityEngine.Debug.DrawRay(transform.position, -transform.right + (new UnityEngine.Vector3(0, 0, UnityEngine.Quaternion.LookRotation(player.transform.localPosition).z)), UnityEngine.Color.red);
+        transform.LookAt(player.transform.position);
+        transform.eulerAngles = new UnityEngine.Vector3(0, 0, transform.eulerAngles.x);
+        rigidbody.velocity = UnityEngine.Vector3.ClampMagnitude(rigidbody.velocity, 4f);
+        if (!animation.IsPlaying("anim_blink"))
+            rigidbody.AddForce((player.transform.position - transform.position).normalized, UnityEngine.ForceMode.Acceleration);
     }
     public virtual void OnTriggerEnter(UnityEngine.Collider collider)
     {
-        if (((UnityEngine.Component)collider).tag == "Sword")
+        if (collider.tag == "Sword")
         {
-            ((UnityEngine.Component)this).gameObject.collider.enabled = false;
-            ((UnityEngine.Behaviour)(UnityEngine.AudioSource)((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).audio).enabled = false;
-            ((UnityEngine.Component)((UnityEngine.Component)this).gameObject.rigidbody).rigidbody.constraints = UnityEngine.RigidbodyConstraints.None;
-            ((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).animation.Play("anim_blink");
+            gameObject.collider.enabled = false;
+            audio.enabled = false;
+            rigidbody.constraints = UnityEngine.RigidbodyConstraints.None;
+            animation.Play("anim_blink");
             StartCoroutine_Auto(Death());
         }
     }
     public virtual System.Collections.IEnumerator Death()
     {
-        ((UnityEngine.Component)this).gameObject.rigidbody.AddRelativeForce(((new UnityEngine.Vector3(((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).transform.position.x - player.transform.position.x, 0, 0).normalized + UnityEngine.Vector3.up) * (float)20), UnityEngine.ForceMode.Impulse);
+        gameObject.rigidbody.AddRelativeForce(((new UnityEngine.Vector3(transform.position.x - player.transform.position.x, 0, 0).normalized + UnityEngine.Vector3.up) * 20f), UnityEngine.ForceMode.Impulse);
         yield return new UnityEngine.WaitForSeconds(1f);
-        UnityEngine.Object.Destroy((UnityEngine.Object)((UnityEngine.Component)(UnityEngine.MonoBehaviour)this).gameObject);
+        UnityEngine.Object.Destroy(gameObject);
     }
     public virtual void Main()
     {

@@ -9,7 +9,7 @@ public class Sword : UnityEngine.MonoBehaviour
     }
     public virtual void SetSwordTag(string tag)
     {
-        ((UnityEngine.Component)this).gameObject.tag = tag;
+        gameObject.tag = tag;
     }
     public virtual void Main()
     {
