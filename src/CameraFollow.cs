@@ -17,29 +17,11 @@ public class CameraFollow : MonoBehaviour{
 	}
 	
 	public virtual void  OnLevelWasLoaded (){
-		{
-			exSprite[] tempItemArray = (exSprite[])(FindObjectsOfType(typeof(exSprite)));
-			int tempLenArray = tempItemArray.Length;
-			int tempL1 = 0;
-			while(tempL1 < tempLenArray){
-				exSprite sprite = (exSprite)tempItemArray[tempL1];
-				{
-					(sprite as exPlane).renderCamera = Camera.main;
-				}
-				tempL1++;
-			}
+		foreach(exSprite sprite in FindObjectsOfType(typeof(exSprite))){
+			sprite.renderCamera = Camera.main;
 		}
-		{
-			exSpriteFont[] tempItemArray2 = (exSpriteFont[])(FindObjectsOfType(typeof(exSpriteFont)));
-			int tempLenArray2 = tempItemArray2.Length;
-			int tempL2 = 0;
-			while(tempL2 < tempLenArray2){
-				exSpriteFont spriteFont = (exSpriteFont)tempItemArray2[tempL2];
-				{
-					(spriteFont as exPlane).renderCamera = Camera.main;
-				}
-				tempL2++;
-			}
+		foreach(exSpriteFont spriteFont in FindObjectsOfType(typeof(exSpriteFont))){
+			spriteFont.renderCamera = Camera.main;
 		}
 	}
 	

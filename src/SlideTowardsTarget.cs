@@ -18,18 +18,11 @@ public class SlideTowardsTarget : MonoBehaviour{
 	public GameObject[] blocksToFix;
 
 	public virtual void  Awake (){
-		{
-			DontDestroyOnLoadScript[] tempItemArray = (DontDestroyOnLoadScript[])(FindObjectsOfType(typeof(DontDestroyOnLoadScript)));
-			int tempLenArray = tempItemArray.Length;
-			int tempL1 = 0;
-			while(tempL1 < tempLenArray){
-				DontDestroyOnLoadScript s = (DontDestroyOnLoadScript)tempItemArray[tempL1];
-				// Skipping SoundSystem keeps the audio playing through the ending; AnimComplete
-				// destroys it just before leaving.
-				if (s.gameObject.name != "SoundSystem") {
-					Destroy(s.gameObject);
-				}
-				tempL1++;
+		foreach(DontDestroyOnLoadScript s in FindObjectsOfType(typeof(DontDestroyOnLoadScript))){
+			// Skipping SoundSystem keeps the audio playing through the ending; AnimComplete
+			// destroys it just before leaving.
+			if (s.gameObject.name != "SoundSystem") {
+				Destroy(s.gameObject);
 			}
 		}
 	}
@@ -52,14 +45,8 @@ public class SlideTowardsTarget : MonoBehaviour{
 		// Waiting for the fade to finish means the blocks switch on while the screen is fully
 		// black.
 		yield return StartCoroutine_Auto(FadeToWhite());
-		{
-			GameObject[] tempItemArray = blocksToFix;
-			int tempLenArray = tempItemArray.Length;
-			int tempL1 = 0;
-			while(tempL1 < tempLenArray){
-				tempItemArray[tempL1].active = true;
-				tempL1++;
-			}
+		foreach(GameObject block in blocksToFix){
+			block.active = true;
 		}
 		yield return StartCoroutine_Auto(FadeToClear());
 		yield return new WaitForSeconds(1);
