@@ -164,7 +164,7 @@ public class CharacterStats : MonoBehaviour
             if (collGmObj.name == "Coin(Clone)")
             {
                 int worth = ((Coin)collision.gameObject.GetComponent(typeof(Coin))).GetWorth();
-                gold = (gold + UnityEngine.Random.Range(1 + worth, 10 + worth));
+                gold += UnityEngine.Random.Range(1 + worth, 10 + worth);
             }
             else if (collGmObj.name == "BlockArrow(Clone)")
             {
@@ -206,7 +206,7 @@ public class CharacterStats : MonoBehaviour
         {
             if (Input.GetKey(KeyCode.W) || ((CharacterInputs)gameObject.GetComponent(typeof(CharacterInputs))).d_Pad.position.y > 0.75f)
             {
-                keys = (keys - 1);
+                keys--;
                 audioUnlock.Play();
                 GameObject newKeyObj = (GameObject)UnityEngine.Object.Instantiate(keyObj, gameObject.transform.position + Vector3.up * 2, Quaternion.identity);
                 
@@ -241,7 +241,7 @@ public class CharacterStats : MonoBehaviour
 
     public virtual IEnumerator AddHP(int num)
     {
-        HP = (HP + num);
+        HP += num;
         if (HP <= 0)
         {
             StartCoroutine_Auto(Death());

@@ -4,7 +4,7 @@ public class SendCollisionUp : MonoBehaviour
 {
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		((Component) transform.parent).SendMessage("OnCollisionEnter", collision);
+		transform.parent.SendMessage("OnCollisionEnter", collision);
 	}
 
 }

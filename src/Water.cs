@@ -42,15 +42,15 @@ public class Water : MonoBehaviour
             audioSplash.Play();
 
             Vector3 pos1 = new Vector3(collider.gameObject.transform.position.x - 1, collider.gameObject.transform.position.y + 0.5f, -2);
-            GameObject temp1 = (GameObject)Instantiate(splash, pos1, Quaternion.identity);
-            temp1.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-            Destroy(temp1, 0.25f);
+            GameObject leftSplash = (GameObject)Instantiate(splash, pos1, Quaternion.identity);
+            leftSplash.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            Destroy(leftSplash, 0.25f);
 
             Vector3 pos2 = new Vector3(collider.gameObject.transform.position.x + 1, collider.gameObject.transform.position.y + 0.5f, -2);
-            GameObject temp2 = (GameObject)Instantiate(splash, pos2, Quaternion.identity);
-            temp2.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-            ((exSprite)temp2.GetComponent(typeof(exSprite))).HFlip();
-            Destroy(temp2, 0.25f);
+            GameObject rightSplash = (GameObject)Instantiate(splash, pos2, Quaternion.identity);
+            rightSplash.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            ((exSprite)rightSplash.GetComponent(typeof(exSprite))).HFlip();
+            Destroy(rightSplash, 0.25f);
         }
 
         if(collider.gameObject.rigidbody)

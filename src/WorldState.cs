@@ -102,12 +102,12 @@ public class WorldState : MonoBehaviour
 	{
 		// A NewGame object in the scene forces a fresh start even when a save exists. It is
 		// destroyed so it stops forcing that.
-		GameObject obj = GameObject.Find ("NewGame");
+		GameObject newGame = GameObject.Find ("NewGame");
 		// SaveGame always writes currentLevel, so a missing key means no save has ever completed.
-		if (!PlayerPrefs.HasKey("currentLevel") || obj!=null)
+		if (!PlayerPrefs.HasKey("currentLevel") || newGame!=null)
 		{
-			if (obj != null) {
-				Destroy(obj);
+			if (newGame != null) {
+				Destroy(newGame);
 			}
 			// GetComponent is called straight on the Find result, so an object named Loading with
 			// an exSprite must be in the scene for either branch to reach its scene load.
